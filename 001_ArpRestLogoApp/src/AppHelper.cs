@@ -510,7 +510,7 @@ namespace ArpRest.LogoApp
         {
             try
             {
-                var req = new HostExecutionReq { actType = HostActionType.downloadFile.ToString(), path = filePath };
+                var req = new HostExecutionReq { actType = HostActionType.showPDFFile.ToString(), path = filePath };
 
                 var _result = _host.ExecuteAction(req.Serialize());
 

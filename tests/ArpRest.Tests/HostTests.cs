@@ -185,6 +185,9 @@ namespace ArpRest.Tests
 
             Assert.Equal("/files/a.pdf", Helper.DownloadFileDialog("/files/a.pdf").path);
             Assert.Equal("downloadFile", LastSent("actType"));
+
+            Assert.Equal("/files/b.pdf", Helper.ShowPdfFileDialog("/files/b.pdf").path);
+            Assert.Equal("showPDFFile", LastSent("actType"));
         }
     }
 }
