@@ -35,6 +35,21 @@ namespace ArpRest.Tests
 
             var error = Record.Exception(() => Assembly.Load("NotAnAssembly"));
             Assert.Contains("OkumaHatası", error.ToString());
+
+            // A dll that the helper itself references is loaded once, however often its bind fails.
+            string referencedCopy = Path.Combine(OutputFolder, "System.Drawing.dll");
+            File.Copy(typeof(System.Drawing.Point).Assembly.Location, referencedCopy, true);
+            try
+            {
+                var args = new ResolveEventArgs("System.Drawing");
+                var first = PluginHelper.LogoPluginAssemblyResolver(null, args);
+                Assert.NotNull(first);
+                Assert.Same(first, PluginHelper.LogoPluginAssemblyResolver(null, args));
+            }
+            finally
+            {
+                File.Delete(referencedCopy);
+            }
         }
 
         [Fact]

@@ -22,6 +22,12 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
         /// </summary>
         private static List<PluginAssemblyInfo> _tigerPluginsAssemblyCache;
 
+        /// <summary>
+        /// Dlls loaded from the helper's own folder, by path, so a repeated bind gets the same
+        /// assembly.
+        /// </summary>
+        private static Dictionary<string, Assembly> _referencedAssemblyCache = new Dictionary<string, Assembly>();
+
         #endregion
 
         #region Public Methods
@@ -33,7 +39,7 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
             AppDomain.CurrentDomain.AssemblyResolve += LogoPluginAssemblyResolver;
 
             // Filling the cache here avoids the lazy fill in the resolver, which would guess the
-            // plugin name from the calling assembly instead.
+            // plugin name from the requesting assembly instead.
             FillPluginAssemblyCache(callingPluginFolderName);
         }
 
@@ -43,9 +49,9 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
 
             int commaIndex = args.Name.IndexOf(",");
             string targetAssemblyName = commaIndex >= 0 ? args.Name.Substring(0, commaIndex) : args.Name;
-            // During an AssemblyResolve event this is whatever assembly raised the event, so it
-            // may not equal the folder name given at initialization.
-            string pluginName = Assembly.GetCallingAssembly().GetName().Name;
+            // The assembly whose reference failed to bind; with none given, only the search over
+            // every plugin's dlls can match.
+            string pluginName = args.RequestingAssembly != null ? args.RequestingAssembly.GetName().Name : null;
 
             #region Seek In Executing Plugin Referenced Assemblies
 
@@ -86,8 +92,8 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
 
         /// <summary>
         /// Only loads a dll that this helper's own assembly references and that sits next to it;
-        /// loading from bytes gives an assembly with no Location and can load the same dll more
-        /// than once.
+        /// loading from bytes gives an assembly with no Location, and each dll is loaded once and
+        /// then kept.
         /// </summary>
         private static Assembly GetAssemblyFromExecutingAssemblyReferencedAssemblies(string targetAssemblyName)
         {
@@ -115,13 +121,14 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
                     }
                 }
 
-                if (!string.IsNullOrEmpty(asemblyFilePath))
+                if (!string.IsNullOrEmpty(asemblyFilePath) && !_referencedAssemblyCache.TryGetValue(asemblyFilePath, out assemblyData))
                 {
                     byte[] binaryData = File.ReadAllBytes(asemblyFilePath);
 
                     if (binaryData != null && binaryData.Length > 0)
                     {
                         assemblyData = Assembly.Load(binaryData);
+                        _referencedAssemblyCache[asemblyFilePath] = assemblyData;
                     }
                 }
             }
