@@ -101,34 +101,34 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
 
             try
             {
-                string asemblyFilePath = string.Empty;
+                string assemblyFilePath = string.Empty;
 
                 Assembly executingAssembly = Assembly.GetExecutingAssembly();
-                AssemblyName[] refrenceAssemblyList = executingAssembly.GetReferencedAssemblies();
+                AssemblyName[] referenceAssemblyList = executingAssembly.GetReferencedAssemblies();
 
                 // An empty reference list leaves the path empty, so nothing is loaded.
-                if (refrenceAssemblyList.Any())
+                if (referenceAssemblyList.Any())
                 {
                     string executingAssemblyFilePath = executingAssembly.Location;
 
-                    foreach (AssemblyName referenceAssembly in refrenceAssemblyList)
+                    foreach (AssemblyName referenceAssembly in referenceAssemblyList)
                     {
                         if (referenceAssembly.Name == targetAssemblyName)
                         {
-                            asemblyFilePath = Path.GetDirectoryName(executingAssemblyFilePath) + "\\" + targetAssemblyName + ".dll";
+                            assemblyFilePath = Path.GetDirectoryName(executingAssemblyFilePath) + "\\" + targetAssemblyName + ".dll";
                             break;
                         }
                     }
                 }
 
-                if (!string.IsNullOrEmpty(asemblyFilePath) && !_referencedAssemblyCache.TryGetValue(asemblyFilePath, out assemblyData))
+                if (!string.IsNullOrEmpty(assemblyFilePath) && !_referencedAssemblyCache.TryGetValue(assemblyFilePath, out assemblyData))
                 {
-                    byte[] binaryData = File.ReadAllBytes(asemblyFilePath);
+                    byte[] binaryData = File.ReadAllBytes(assemblyFilePath);
 
                     if (binaryData != null && binaryData.Length > 0)
                     {
                         assemblyData = Assembly.Load(binaryData);
-                        _referencedAssemblyCache[asemblyFilePath] = assemblyData;
+                        _referencedAssemblyCache[assemblyFilePath] = assemblyData;
                     }
                 }
             }
@@ -175,15 +175,15 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
 
                         // Fallback: the first cached dll of that name from any plugin that loads
                         // successfully is used.
-                        List<PluginAssemblyInfo> assmeblyInfoList = _tigerPluginsAssemblyCache.Where(f => f.AssemblyFileName == targetAssemblyName).ToList();
+                        List<PluginAssemblyInfo> assemblyInfoList = _tigerPluginsAssemblyCache.Where(f => f.AssemblyFileName == targetAssemblyName).ToList();
 
-                        if (assmeblyInfoList.Any())
+                        if (assemblyInfoList.Any())
                         {
-                            foreach (PluginAssemblyInfo referenceAssemblyInfo in assmeblyInfoList)
+                            foreach (PluginAssemblyInfo referenceAssemblyInfo in assemblyInfoList)
                             {
                                 assemblyData = referenceAssemblyInfo.Load();
 
-                                if (assemblyData != (Assembly)null)
+                                if (assemblyData != null)
                                 {
                                     break;
                                 }
@@ -262,7 +262,7 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
 
                 #endregion
 
-                PluginAssemblyInfo assmeblyInfo = null;
+                PluginAssemblyInfo assemblyInfo = null;
 
                 foreach (string dllFile in dllFiles)
                 {
@@ -272,14 +272,14 @@ namespace ZENMETRA.Plugin.LogoPlugins.Helpers
                     {
                         #region Cache Dll File Path to Memory
 
-                        assmeblyInfo = new PluginAssemblyInfo()
+                        assemblyInfo = new PluginAssemblyInfo()
                         {
                             AssemblyFilePath = dllFile,
                             PluginName = pluginName,
                             AssemblyFileName = Path.GetFileNameWithoutExtension(dllFile)
                         };
 
-                        _tigerPluginsAssemblyCache.Add(assmeblyInfo);
+                        _tigerPluginsAssemblyCache.Add(assemblyInfo);
 
                         #endregion
                     }
