@@ -22,7 +22,7 @@ namespace ZENMETRA.Plugin.LogoPlugins.Models
 
         public Assembly Load()
         {
-            bool isFirstError = false;
+            bool isFileFound = false;
 
             #region Try Load Assembly First With File Path
 
@@ -30,7 +30,7 @@ namespace ZENMETRA.Plugin.LogoPlugins.Models
             {
                 if (AssemblyData == null && !string.IsNullOrEmpty(AssemblyFilePath) && File.Exists(AssemblyFilePath))
                 {
-                    isFirstError = true;
+                    isFileFound = true;
                     byte[] binaryData = File.ReadAllBytes(AssemblyFilePath);
 
                     if (binaryData != null && binaryData.Length > 0)
@@ -41,7 +41,7 @@ namespace ZENMETRA.Plugin.LogoPlugins.Models
             }
             catch (Exception ex)
             {
-                if (isFirstError)
+                if (isFileFound)
                 {
                     string exErrorMessage = string.Empty;
 
