@@ -229,9 +229,9 @@ namespace ArpRest.LogoApp
 
             try
             {
-                var _lReturn = GetConfigResponse(ConfigTypes.appInfo);
+                var response = GetConfigResponse(ConfigTypes.appInfo);
 
-                config = JsonSerializer<AppSetting>.DeSerialize(_lReturn);
+                config = JsonSerializer<AppSetting>.DeSerialize(response);
             }
             catch (Exception ex)
             {
@@ -342,10 +342,10 @@ namespace ArpRest.LogoApp
         }
 
         /// <summary>
-        /// refId defaults to "0", the same value as Constants.DefaultEmptyRefId. It returns the
-        /// host's raw reply, or an empty string on failure.
+        /// refId defaults to Constants.DefaultEmptyRefId ("0"). It returns the host's raw reply, or
+        /// an empty string on failure.
         /// </summary>
-        public string OpenForm(string formId, string refId = "0")
+        public string OpenForm(string formId, string refId = Constants.DefaultEmptyRefId)
         {
             try
             {
