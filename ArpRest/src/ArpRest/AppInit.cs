@@ -286,22 +286,22 @@ namespace ArpRest
                     ThemeInfo = JsonConvert.DeserializeObject<JObject>(themeConfig);
                     if (ThemeInfo != null && ThemeInfo.GetValue("ActiveBorderColor") != null)
                     {
-                        var _v = ThemeInfo["ActiveBorderColor"].ToString();
-                        if (!string.IsNullOrEmpty(_v) && _v.Length > 0)
+                        var color = ThemeInfo["ActiveBorderColor"].ToString();
+                        if (!string.IsNullOrEmpty(color) && color.Length > 0)
                         {
                             // Drops the first two characters of the host value and prefixes "#". A
                             // value of one character would throw, and the catch below keeps the
                             // earlier color.
-                            ZENMETRA.Plugin.UI.LogoBaseForm.DefaultThemeColor = string.Format("#{0}", _v.Substring(2));
+                            ZENMETRA.Plugin.UI.LogoBaseForm.DefaultThemeColor = string.Format("#{0}", color.Substring(2));
                         }
                     }
 
                     if (ThemeInfo != null && ThemeInfo.GetValue("PassiveBorderColor") != null)
                     {
-                        var _v = ThemeInfo["PassiveBorderColor"].ToString();
-                        if (!string.IsNullOrEmpty(_v) && _v.Length > 0)
+                        var color = ThemeInfo["PassiveBorderColor"].ToString();
+                        if (!string.IsNullOrEmpty(color) && color.Length > 0)
                         {
-                            ZENMETRA.Plugin.UI.LogoBaseForm.DefaultPassiveThemeColor = string.Format("#{0}", _v.Substring(2));
+                            ZENMETRA.Plugin.UI.LogoBaseForm.DefaultPassiveThemeColor = string.Format("#{0}", color.Substring(2));
                         }
 
                     }
