@@ -71,9 +71,7 @@ namespace ArpRest.LogoApp.Models
         public string ImageToBase64(byte[] imageBytes)
         {
             // Convert byte[] to Base64 String
-            string base64String = Convert.ToBase64String(imageBytes);
-
-            return base64String;
+            return Convert.ToBase64String(imageBytes);
         }
 
         /// <summary>
